@@ -209,8 +209,7 @@ public class NodeManager : MonoBehaviour
             EnabledBoxCollider(true);
 
 
-            // Level 3 takes its full health from the level 2 field.
-            Y_TurretFullHealth = BuildTurretPrefab.Level2TurretFullHealth;
+            Y_TurretFullHealth = BuildTurretPrefab.Level3TurretFulHealth;
             Y_TurretCourentHealth = Y_TurretFullHealth;
             Y_IsUpgrade = 3;
 

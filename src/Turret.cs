@@ -90,9 +90,7 @@ public class Turret : MonoBehaviour
 
             return;
         }
-        // The direction points from the target to the tower, so LookRotation faces away from the
-        // target; the turret models are expected to point along their back axis.
-        Vector3 Derection = (transform.position) - Y_Target.transform.position;
+        Vector3 Derection = Y_Target.transform.position - (transform.position);
         Quaternion LookTarget = Quaternion.LookRotation(Derection);
         Vector3 TurritDirecat = Quaternion.Lerp(Y_PartToRotationTurret.rotation, LookTarget, Time.deltaTime * Y_SpeedTurretRotation).eulerAngles;
         Y_PartToRotationTurret.rotation = Quaternion.Euler(TurritDirecat.x, TurritDirecat.y, 0);
