@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class ResultTests : GameTest
+{
+    void WinFirstMission()
+    {
+        Play();
+        Build("StanderdBullet", "Spot1");
+        Build("StanderdBullet", "Spot2");
+        Wait(40);
+    }
+
+    [Fact]
+    public void A_win_saves_the_next_mission_freezes_time_and_counts_the_goals_with_check_marks()
+    {
+        WinFirstMission();
+        Assert.True(Heard("WinAudio"));
+        Assert.Equal(1.2f, PlayerPrefs.GetFloat("LevelMissionReached", 0));
+        Assert.Equal((0f, "Mission Completed"), (Time.timeScale, TextOf("EndTitle")));
+        Assert.Equal(1f, Get<CanvasGroup>("EndBackground").alpha, 3);
+        Assert.Equal("2/2", TextOf("EndTanksText"));
+        Assert.True(Get<Image>("EndMoneyCheck").enabled && Get<Image>("EndWaveCheck").enabled && Get<Image>("EndTanksCheck").enabled && Get<Image>("EndTimeCheck").enabled);
+        Do("press EndMenuButton", "wait 1.5");
+        Assert.Equal(("Menu", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
+        Assert.Equal(1.2f, PlayerPrefs.GetFloat("LevelMissionReached", 0));
+    }
+
+    [Fact]
+    public void A_win_below_the_saved_progress_keeps_the_saved_progress()
+    {
+        PlayerPrefs.SetFloat("LevelMissionReached", 1.3f);
+        Host.Boot();
+        WinFirstMission();
+        Assert.True(PlayerState.GameWin);
+        Assert.Equal(1.3f, PlayerPrefs.GetFloat("LevelMissionReached", 0));
+    }
+
+    [Fact]
+    public void A_loss_locks_the_camera_reads_mission_faild_and_retry_reloads_the_level()
+    {
+        Play();
+        Wait(45);
+        Assert.Equal(("Mission Faild", false), (TextOf("EndTitle"), GameController.CameraCanMove));
+        Assert.False(Get<Image>("EndTanksCheck").enabled);
+        Assert.Equal(-1f, PlayerPrefs.GetFloat("LevelMissionReached", -1));
+        Do("press EndRetryButton", "wait 1.5");
+        Assert.Equal(("Level0", 1f, false), (SceneManager.GetActiveScene().name, Time.timeScale, PlayerState.GameOver));
+        Assert.Null(Find("EndPanel"));
+    }
+}
