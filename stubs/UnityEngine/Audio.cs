@@ -20,13 +20,16 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         bool playing;
         double startedAt;
+        int playedInFrame = -2;
 
         /// <summary>True until the clip's length has played in real time, always while looping.</summary>
         public bool isPlaying => playing && (loop || Time.realNow - startedAt < clip.length);
 
+        /// <summary>Prints the sound, once for restarts on consecutive frames.</summary>
         public void Play()
         {
-            if (!isPlaying) Engine.Output("sound: " + clip.name);
+            if (Time.frameCount - playedInFrame > 1) Engine.Output("sound: " + clip.name);
+            playedInFrame = Time.frameCount;
             playing = true;
             startedAt = Time.realNow;
         }

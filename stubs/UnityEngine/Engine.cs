@@ -270,7 +270,6 @@ namespace UnityEngine
         internal static int frameCount;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
-        public static float time => (float)now;
 
         internal static void Advance(float seconds)
         {

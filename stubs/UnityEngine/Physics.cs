@@ -36,7 +36,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1f;
         public bool isKinematic;
         Vector3 velocity;
 
@@ -47,7 +46,7 @@ namespace UnityEngine
         {
             var away = position - explosionPosition;
             if (isKinematic || away.magnitude > explosionRadius) return;
-            velocity += away.normalized * (explosionForce * (1f - away.magnitude / explosionRadius) / mass);
+            velocity += away.normalized * (explosionForce * (1f - away.magnitude / explosionRadius));
         }
 
         internal override void Tick(float deltaTime)
