@@ -75,7 +75,7 @@ namespace UnityEngine
 
         internal static void Created(GameObject g)
         {
-            if (AssetMode) { g.asset = true; return; }
+            if (AssetMode) return;
             objects.Add(g);
             if (nursery != null) nursery.Add(g); else g.live = true;
         }

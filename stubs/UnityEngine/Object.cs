@@ -34,7 +34,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool asset, live, keep, active = true;
+        internal bool live, keep, active = true;
 
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; }
