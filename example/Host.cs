@@ -83,8 +83,8 @@ public static class Host
                 Wait(Number(1));
                 return !Engine.QuitRequested;
             case "show":
-                foreach (var g in words.Length > 1 ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == words[1]) : UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
-                    Show(g, "");
+                foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => words.Length > 1 ? t.name == words[1] : t.parent == null))
+                    Show(t, "");
                 break;
             case "quit":
                 return false;

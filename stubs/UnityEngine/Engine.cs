@@ -138,18 +138,28 @@ namespace UnityEngine
             r.at = Time.now + (r.body.Current is WaitForSeconds w ? w.seconds : 0);
         }
 
-        internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
+        // Objects made by `make` go live together once it ends, so their Awake sees every field set.
+        static void Build(Action make)
         {
             var outer = nursery;
             var born = nursery = new List<GameObject>();
-            var map = new Dictionary<Object, Object>();
-            var copy = CloneTree(original, null, map);
-            foreach (var pair in map)
-                if (pair.Key is Component c) CopyFields(c, pair.Value, map);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
+            make();
             nursery = outer;
             GoLive(born);
+        }
+
+        internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
+        {
+            GameObject copy = null;
+            Build(() =>
+            {
+                var map = new Dictionary<Object, Object>();
+                copy = CloneTree(original, null, map);
+                foreach (var pair in map)
+                    if (pair.Key is Component c) CopyFields(c, pair.Value, map);
+                copy.transform.position = position;
+                copy.transform.rotation = rotation;
+            });
             return copy;
         }
 
@@ -225,10 +235,7 @@ namespace UnityEngine
             foreach (var g in objects.Where(g => g.transform.parent == null && !g.keep).ToList()) Kill(g);
             activeScene = pendingScene;
             pendingScene = null;
-            var born = nursery = new List<GameObject>();
-            scenes[activeScene]();
-            nursery = null;
-            GoLive(born);
+            Build(scenes[activeScene]);
             // What a loaded scene's Awake destroys is gone before the scene's first Start.
             Flush(double.NegativeInfinity);
         }
