@@ -39,7 +39,8 @@ namespace UnityEngine.UI
 
     public class Image : Behaviour
     {
-        public float fillAmount = 1f;
+        float fill = 1f;
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp(value, 0f, 1f); }
         public Color color = Color.white;
     }
 
