@@ -51,6 +51,8 @@ namespace UnityEngine
             Time.Advance(seconds);
             foreach (var mb in Behaviours())
                 if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
+            // As in the engine, physics and its trigger messages come after Start and before Update.
+            Triggers();
             foreach (var mb in Behaviours())
                 if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update", null);
             foreach (var c in Active().SelectMany(g => g.components).ToList()) c.Tick(Time.deltaTime);
@@ -65,7 +67,6 @@ namespace UnityEngine
                         Call(mb, rep.method, null);
                     }
             }
-            Triggers();
             EndOfFrame();
         }
 
