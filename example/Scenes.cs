@@ -9,10 +9,11 @@ using static Make;
 public static class Scenes
 {
     // Goals per level, one entry a mission: time, tanks destroyed, money, waves.
-    static readonly float[][] Times = { new float[] { 30, 45, 60 }, new float[] { 40, 60, 80 } };
-    static readonly int[][] Tanks = { new[] { 2, 4, 6 }, new[] { 3, 5, 8 } };
-    static readonly int[][] Money = { new[] { 2000, 2000, 2500 }, new[] { 2000, 2500, 2500 } };
-    static readonly int[][] Waves = { new[] { 1, 2, 3 }, new[] { 1, 2, 3 } };
+    static readonly float[][] Times = { new float[] { 30, 40, 50, 60, 70, 80, 90, 100, 120 }, new float[] { 40, 50, 60, 70, 80, 90, 100, 110, 120 } };
+    static readonly int[][] Tanks = { new[] { 2, 3, 3, 4, 5, 5, 6, 6, 7 }, new[] { 3, 4, 5, 5, 6, 7, 7, 8, 9 } };
+    static readonly int[][] Money = { new[] { 2000, 2000, 2100, 2100, 2200, 2200, 2300, 2400, 2500 }, new[] { 2000, 2000, 2100, 2200, 2200, 2300, 2400, 2400, 2500 } };
+    static readonly int[][] Waves = { new[] { 1, 2, 2, 2, 3, 3, 3, 3, 3 }, new[] { 1, 2, 2, 2, 3, 3, 3, 3, 3 } };
+    const int MissionsPerLevel = 9;
 
     public static void Menu()
     {
@@ -41,7 +42,7 @@ public static class Scenes
         manager.FaderTo = fader;
         manager.LevelMission = Enumerable.Range(0, 2).Select(l => new MissionManager
         {
-            MissionCount = 3, TimeReachedToWin = Times[l], DestroyTankReachedToWin = Tanks[l], MoneyReachedToWin = Money[l], WaveReachedToWin = Waves[l],
+            MissionCount = MissionsPerLevel, TimeReachedToWin = Times[l], DestroyTankReachedToWin = Tanks[l], MoneyReachedToWin = Money[l], WaveReachedToWin = Waves[l],
         }).ToArray();
         menu.LevelScrollValue = Go("LevelScroll", levels);
         menu.LevelScrollValue.AddComponent<ScrollRect>();
@@ -49,8 +50,8 @@ public static class Scenes
         manager.LevelImagComplete = Enumerable.Range(0, 2).Select(i => Image(menu.LevelScrollValue, "Level" + (i + 1) + "Complete", false)).ToArray();
         menu.MissionScrollValue = Go("MissionScroll", levels);
         menu.MissionScrollValue.AddComponent<ScrollRect>();
-        manager.MissionButtons = Enumerable.Range(0, 3).Select(i => Button(menu.MissionScrollValue, "Mission" + (i + 1) + "Button", () => manager.SellectMission(i))).ToArray();
-        manager.MissionImagComplete = Enumerable.Range(0, 3).Select(i => Image(menu.MissionScrollValue, "Mission" + (i + 1) + "Complete", false)).ToArray();
+        manager.MissionButtons = Enumerable.Range(0, MissionsPerLevel).Select(i => Button(menu.MissionScrollValue, "Mission" + (i + 1) + "Button", () => manager.SellectMission(i))).ToArray();
+        manager.MissionImagComplete = Enumerable.Range(0, MissionsPerLevel).Select(i => Image(menu.MissionScrollValue, "Mission" + (i + 1) + "Complete", false)).ToArray();
         Button(levels, "PlayButton", manager.PlayMission);
     }
 

@@ -64,7 +64,7 @@ public class MenuTests : GameTest
         Assert.False(Get<UnityEngine.UI.Image>("Mission3Complete").enabled);
         Do("press Level2Button", "press Mission3Button", "press PlayButton", "wait 1.5");
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.Equal(80f, PlayerState.TimeReachedToWin);
+        Assert.Equal(60f, PlayerState.TimeReachedToWin);
     }
 
     [Fact]

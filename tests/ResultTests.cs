@@ -39,6 +39,24 @@ public class ResultTests : GameTest
     }
 
     [Fact]
+    public void Winning_a_levels_ninth_mission_saves_the_next_level_and_opens_it()
+    {
+        PlayerPrefs.SetFloat("LevelMissionReached", 1.9f);
+        Host.Boot();
+        Play(1, 9);
+        Build("GoldMiner", "Spot1");
+        Build("StanderdBullet", "Spot2");
+        Build("StanderdBullet", "Spot3");
+        foreach (var i in new[] { 1, 1, 2, 2, 3, 3 }) Do($"click Spot{i}", "wait 0.3", $"press Upgrade{i}", "wait 0.3");
+        Wait(125);
+        Assert.Equal(("Mission Completed", 2f), (TextOf("EndTitle"), PlayerPrefs.GetFloat("LevelMissionReached", 0)));
+        Do("press EndMenuButton", "wait 1.5", "press LevelsButton", "wait 0.5");
+        Assert.True(Get<Button>("Level2Button").interactable);
+        Do("press Level2Button", "press PlayButton", "wait 1.5");
+        Assert.Equal(("Level1", 40f, 3f), (SceneManager.GetActiveScene().name, PlayerState.TimeReachedToWin, PlayerState.DestroyTankReachedToWin));
+    }
+
+    [Fact]
     public void A_loss_locks_the_camera_reads_mission_faild_and_retry_reloads_the_level()
     {
         Play();
