@@ -12,6 +12,7 @@ using UnityEngine.UI;
 public static class Host
 {
     public const float Frame = 1f / 60f;
+    public const string Commands = "press, set, click, drag, scroll, ad, wait, show, quit";
 
     public static void Boot()
     {
@@ -89,7 +90,7 @@ public static class Host
             case "quit":
                 return false;
             default:
-                Engine.Output("commands: press, set, click, drag, scroll, ad, wait, show, quit");
+                Engine.Output("commands: " + Commands);
                 return true;
         }
         Engine.Step(Frame);

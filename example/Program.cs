@@ -7,7 +7,7 @@ public static class Program
     public static void Main()
     {
         Host.Boot();
-        Console.WriteLine("Tower defence. Commands: press, set, click, drag, scroll, ad, wait, show, quit.");
+        Console.WriteLine("Tower defence. Commands: " + Host.Commands + ".");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

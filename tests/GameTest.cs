@@ -45,4 +45,7 @@ public abstract class GameTest : IDisposable
         Do("press LevelsButton", "wait 0.5", $"press Level{level}Button", $"press Mission{mission}Button", "press PlayButton", "wait 1.5");
 
     protected void Build(string tower, string spot) => Do($"press {tower}Button", $"click {spot}");
+
+    /// <summary>Opens a built spot's options and presses its upgrade button.</summary>
+    protected void Upgrade(int spot) => Do($"click Spot{spot}", "wait 0.3", $"press Upgrade{spot}", "wait 0.3");
 }

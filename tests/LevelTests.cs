@@ -86,10 +86,11 @@ public class LevelTests : GameTest
         Assert.Equal(("125", "200"), (TextOf("SellPrice1"), TextOf("UpgradePrice1")));
         Wait(4.5f);
         Assert.Null(Find("Options1"));
-        Do("click Spot1", "wait 0.3", "press Upgrade1", "wait 0.3");
+        Upgrade(1);
         Assert.Equal((2550f, 25f), (Money, PlayerState.Y_NeedPower));
         Assert.Equal(Find("StanderdBullet2(Clone)"), Get<NodeManager>("Spot1").Y_Turret);
-        Do("click Spot1", "wait 0.3", "press Upgrade1", "wait 0.3", "click Spot1", "wait 0.3");
+        Upgrade(1);
+        Do("click Spot1", "wait 0.3");
         Assert.Equal((2300f, 30f), (Money, PlayerState.Y_NeedPower));
         Assert.False(Get<Button>("Upgrade1").interactable);
         Assert.Equal(("350", "Max Level"), (TextOf("SellPrice1"), TextOf("UpgradePrice1")));
@@ -105,7 +106,7 @@ public class LevelTests : GameTest
         Play();
         Build("PowerGenerator", "Spot1");
         Build("PowerGenerator", "Spot2");
-        Do("click Spot2", "wait 0.3", "press Upgrade2", "wait 0.3");
+        Upgrade(2);
         Assert.Equal((2600f, 230f), (Money, PlayerState.Y_CurrentPower));
         Do("click Spot1", "wait 0.3", "press Sell1", "click Spot2", "wait 0.3", "press Sell2");
         Assert.Equal((2800f, 100f), (Money, PlayerState.Y_CurrentPower));
@@ -116,7 +117,8 @@ public class LevelTests : GameTest
     {
         Play();
         Build("PowerGenerator", "Spot1");
-        Do("click Spot1", "wait 0.3", "press Upgrade1", "wait 0.3", "click Spot1", "wait 0.3", "press Upgrade1", "wait 0.3");
+        Upgrade(1);
+        Upgrade(1);
         var node = Get<NodeManager>("Spot1");
         node.TakeDamage(220);
         Wait(0.3f);

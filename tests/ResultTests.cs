@@ -47,7 +47,7 @@ public class ResultTests : GameTest
         Build("GoldMiner", "Spot1");
         Build("StanderdBullet", "Spot2");
         Build("StanderdBullet", "Spot3");
-        foreach (var i in new[] { 1, 1, 2, 2, 3, 3 }) Do($"click Spot{i}", "wait 0.3", $"press Upgrade{i}", "wait 0.3");
+        foreach (var spot in new[] { 1, 1, 2, 2, 3, 3 }) Upgrade(spot);
         Wait(125);
         Assert.Equal(("Mission Completed", 2f), (TextOf("EndTitle"), PlayerPrefs.GetFloat("LevelMissionReached", 0)));
         Do("press EndMenuButton", "wait 1.5", "press LevelsButton", "wait 0.5");
