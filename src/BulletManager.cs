@@ -100,8 +100,9 @@ public class BulletManager : MonoBehaviour
                     colRigidBody.AddExplosionForce(Y_ExplosionForce, transform.position,
                     Y_ExplosionRadius);
                     float distance = Vector3.Distance(col.transform.position, transform.position);
-                    // Damage falls off linearly: radius 4 at distance 1 gives 0.75 of full damage.
-                    float damagePrecent = Mathf.Abs((Y_ExplosionRadius - distance) / Y_ExplosionRadius);
+                    // Damage falls off linearly: radius 4 at distance 1 gives 0.75 of full damage, and a
+                    // collider whose centre lies beyond the radius takes none.
+                    float damagePrecent = Mathf.Clamp((Y_ExplosionRadius - distance) / Y_ExplosionRadius, 0, 1);
 
                     float sclededDamage = damagePrecent * Y_DamageAmount;
 

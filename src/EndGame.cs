@@ -16,6 +16,7 @@ public class EndGame : MonoBehaviour {
     public GameObject BackGround;
 
     bool ScrollCompleted;
+    bool ScrollStarted;
 
     float CurrentMoney;
     float CurrentWave;
@@ -101,6 +102,7 @@ public class EndGame : MonoBehaviour {
 
             EndGameText.text = "Mission Faild";
             StartCoroutine(UpDateUI());
+            ScrollStarted = true;
         }
         else if(PlayerState.GameWin && !GameIsWin)
         {
@@ -112,12 +114,12 @@ public class EndGame : MonoBehaviour {
             EndGameText.text = "Mission Completed";
         }
 
-        // Runs each frame after either outcome until ScrollCompleted is set at the end of
-        // UpDateUI.
+        // Starts the count-up once after either outcome; the loss branch has already started it.
         if (GameIsOver || GameIsWin)
         {
-            if (!ScrollCompleted)
+            if (!ScrollCompleted && !ScrollStarted)
             {
+                ScrollStarted = true;
                 StartCoroutine(UpDateUI());
             }
         }
@@ -143,14 +145,14 @@ public class EndGame : MonoBehaviour {
 
     /// <summary>
     /// Fades in the background, then counts the four stats in a fixed order: money, waves, tanks,
-    /// time.
+    /// time. The waits are in real time, because the match end has set the time scale to zero.
     /// </summary>
     IEnumerator UpDateUI()
     {
         while(BackGround.GetComponent<CanvasGroup>().alpha < 1)
         {
             BackGround.GetComponent<CanvasGroup>().alpha += 0.1f;
-            yield return new WaitForSeconds(1);
+            yield return new WaitForSecondsRealtime(1);
         }
         while(CurrentMoney < PlayerState.CurrentMoneyToWin)
         {
@@ -171,7 +173,7 @@ public class EndGame : MonoBehaviour {
                 MoneyCheck.enabled = false;
             }
 
-            yield return new WaitForSeconds(0.0001f);
+            yield return new WaitForSecondsRealtime(0.0001f);
         }
         while (CurrentWave < PlayerState.CurrentWaveToWin)
         {
@@ -189,7 +191,7 @@ public class EndGame : MonoBehaviour {
                 WaveCheck.enabled = false;
             }
 
-            yield return new WaitForSeconds(.5f);
+            yield return new WaitForSecondsRealtime(.5f);
         }
         while (CurrentDestroyTank < PlayerState.CurrentDestroyTankToWin)
         {
@@ -206,7 +208,7 @@ public class EndGame : MonoBehaviour {
                 TankDestroyCheck.enabled = false;
             }
 
-            yield return new WaitForSeconds(.5f);
+            yield return new WaitForSecondsRealtime(.5f);
         }
         while (CurrentTime < PlayerState.CurrentTimeToWin)
         {
@@ -225,10 +227,10 @@ public class EndGame : MonoBehaviour {
                 TimeCheck.enabled = false;
             }
 
-            yield return new WaitForSeconds(.01f);
+            yield return new WaitForSecondsRealtime(.01f);
         }
 
-        // Setting this stops Update from starting the count-up again.
+        // Marks the count-up as finished.
         ScrollCompleted = true;
     }
 }

@@ -53,6 +53,8 @@ public class HealthBarManager : MonoBehaviour {
     public void SetHealthBar(float _Health, float _FullHealth)
     {
         Y_NewHealthAmount = _Health / _FullHealth;
+        // The slide still running from an earlier change stops, so only one steps the fill.
+        StopAllCoroutines();
         StartCoroutine(ChangeHealthBar());
     }
 

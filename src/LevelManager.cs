@@ -75,12 +75,13 @@ public class LevelManager : MonoBehaviour {
     {
         SellectedLevel = Level;
 
-        // Uses the same MissionReached value for every level. MissionButtons and
-        // MissionImagComplete must cover MissionCount entries.
+        // A level below LevelReached is complete, so all its missions open; the reached level opens
+        // those below MissionReached. MissionButtons and MissionImagComplete must cover MissionCount
+        // entries.
         for (int a = 0; a < LevelMission[Level].MissionCount; a++)
         {
             MissionImagComplete[a].enabled = false;
-            if (a < MissionReached)
+            if (a < MissionReached || Level + 1 < LevelReached)
             {
                 MissionButtons[a].interactable = true;
                 if (a > 0)

@@ -105,6 +105,8 @@ public class MainMenu : MonoBehaviour {
         // showing panel
         if (ShowHide && PanelHiden)
         {
+            // Cleared at once, so Update starts no further show while this one runs.
+            ReadyToShow = false;
             if (PanelSellect.activeSelf == false)
             {
                 FindObjectOfType<AudioManager>().PlaySound("ForwardAudio");

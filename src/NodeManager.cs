@@ -242,8 +242,8 @@ public class NodeManager : MonoBehaviour
 
     /// <summary>
     /// Refunds half of everything paid into this turret, using the same sums SetUIButton shows.
-    /// Example: costs 100, 150 and 200 sold at level 3 return 225. The level is not reset
-    /// afterwards.
+    /// Example: costs 100, 150 and 200 sold at level 3 return 225. DestroyTurret resets the level,
+    /// so a second press on the emptied spot pays nothing.
     /// </summary>
     public void SellTurret()
     {
@@ -271,7 +271,7 @@ public class NodeManager : MonoBehaviour
 
     /// <summary>
     /// Removes the current level's power from the totals and hands the spot back to the empty
-    /// state. The turret object lingers for 0.1 s. Nothing happens when Y_IsUpgrade is 0.
+    /// state, level 0. The turret object lingers for 0.1 s. Nothing happens when Y_IsUpgrade is 0.
     /// </summary>
     void DestroyTurret()
     {
@@ -299,6 +299,7 @@ public class NodeManager : MonoBehaviour
             Destroy(Y_Turret, 0.1f);
             EnabledBoxCollider(false);
         }
+        Y_IsUpgrade = 0;
     }
 
     /// <summary>
@@ -401,10 +402,12 @@ public class NodeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles the option panel with a scale animation.
+    /// Toggles the option panel with a scale animation. A show or hide still running, with the
+    /// earlier show's pending 4 s auto-hide, stops first.
     /// </summary>
     public void EnabledUI()
     {
+        StopAllCoroutines();
         if (Y_EnabledOptionUI.activeSelf)
         {
             StartCoroutine(HideUI(Y_EnabledOptionUI));

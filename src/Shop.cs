@@ -30,6 +30,7 @@ public class Shop : MonoBehaviour
     private string MinarRateText;
     private string MinarContenantealText;
     private string FirePowerText;
+    private bool PanelReset;
 
 
     public Button Y_MinerTurretButton;
@@ -66,12 +67,20 @@ public class Shop : MonoBehaviour
     void Update()
     {
         // Once the build manager holds neither a turret nor a tank, every button is re-enabled and
-        // every label hidden; this runs every frame, so a finished or cancelled pick always resets
-        // the panel.
+        // every label hidden; this is checked every frame, so a finished or cancelled pick always
+        // resets the panel, once, and the label's hide runs to its end.
         if (BuildManager.Y_Instance.GetTurretPrefab() == null &&
             BuildManager.Y_Instance.GetTankPrefab() == null)
         {
-            SetActiveButton();
+            if (!PanelReset)
+            {
+                PanelReset = true;
+                SetActiveButton();
+            }
+        }
+        else
+        {
+            PanelReset = false;
         }
 
     }
@@ -306,7 +315,7 @@ public class Shop : MonoBehaviour
         Y_FlayerTankButton.interactable = true;
 
         // Each hide coroutine does nothing for a label that is already inactive, so calling all
-        // nine every frame only animates the one that is showing.
+        // nine only animates the one that is showing.
         StartCoroutine(HideUIText(Y_MinerTurretText));
         StartCoroutine(HideUIText(Y_PowerTurretText));
         StartCoroutine(HideUIText(Y_StanderdTurretText));

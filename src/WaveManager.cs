@@ -25,6 +25,7 @@ public class WaveManager : MonoBehaviour
     private string Y_otherTag;
     private int Y_WaveIndex;
     private int Y_WaveCurrentIndex;
+    private bool Y_IsSpawning;
     public float Y_TimeBetweenWave;
     private float Y_TimeCountDown;
     public Transform Y_PlayerPos;
@@ -50,9 +51,9 @@ public class WaveManager : MonoBehaviour
         Y_WaveIndex = Y_Waves.Length;
         PlayerState.Y_WaveState = Y_WaveIndex;
         PlayerState.CurrentWaveToWin = Y_WaveCurrentIndex;
-        // The countdown only runs while no enemies are alive, so the gap between waves starts when
-        // the last enemy is gone.
-        if (PlayerState.Y_EnemeyState == 0.00f)
+        // The countdown only runs while no enemies are alive and no wave is spawning, so the gap
+        // between waves starts when the last enemy is gone.
+        if (PlayerState.Y_EnemeyState == 0.00f && !Y_IsSpawning)
         {
             if (Y_TimeCountDown <= 0.00f)
             {
@@ -68,6 +69,7 @@ public class WaveManager : MonoBehaviour
         //Colling Instantiate Prefab scences
         if (Y_WaveCurrentIndex < (Y_WaveIndex))
         {
+            Y_IsSpawning = true;
             //keep record of waves
             Wave _Wave = Y_Waves[Y_WaveCurrentIndex];
             //Enemey Wave prefab and count
@@ -85,6 +87,7 @@ public class WaveManager : MonoBehaviour
             }
             //Add +1 after spawning once
             Y_WaveCurrentIndex++;
+            Y_IsSpawning = false;
         }
         else if(Y_WaveCurrentIndex > (Y_WaveIndex))
         {

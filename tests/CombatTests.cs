@@ -46,6 +46,18 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void A_wave_whose_tanks_all_fall_while_it_spawns_is_spawned_once()
+    {
+        Play(2, 1);
+        while (PlayerState.CurrentTimeToWin < 14.5f)
+        {
+            foreach (var tank in Tanks("Enemey")) tank.TakeDamage(1000);
+            Wait(0.1f);
+        }
+        Assert.Equal((3f, 1f), (PlayerState.CurrentDestroyTankToWin, PlayerState.CurrentWaveToWin));
+    }
+
+    [Fact]
     public void A_bullet_tower_turns_to_the_nearest_enemy_in_range_and_fires_from_its_holes()
     {
         Play();

@@ -94,7 +94,7 @@ public class LevelTests : GameTest
         Assert.Equal((2300f, 30f), (Money, PlayerState.Y_NeedPower));
         Assert.False(Get<Button>("Upgrade1").interactable);
         Assert.Equal(("350", "Max Level"), (TextOf("SellPrice1"), TextOf("UpgradePrice1")));
-        Do("press Sell1", "wait 0.3");
+        Do("press Sell1", "press Sell1", "wait 0.3");
         Assert.Equal((2650f, 0f), (Money, PlayerState.Y_NeedPower));
         Assert.False(Get<NodeManager>("Spot1").Y_Turret);
         Assert.Equal("Untagged", Find("Spot1").tag);

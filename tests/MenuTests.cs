@@ -59,10 +59,14 @@ public class MenuTests : GameTest
         Do("press LevelsButton", "wait 0.5");
         Assert.True(Get<UnityEngine.UI.Button>("Level2Button").interactable);
         Assert.True(Get<UnityEngine.UI.Image>("Level1Complete").enabled);
+        Assert.True(Get<UnityEngine.UI.Button>("Mission9Button").interactable);
+        Assert.True(Get<UnityEngine.UI.Image>("Mission8Complete").enabled);
+        Do("press Level2Button");
         Assert.True(Get<UnityEngine.UI.Button>("Mission3Button").interactable);
+        Assert.False(Get<UnityEngine.UI.Button>("Mission4Button").interactable);
         Assert.True(Get<UnityEngine.UI.Image>("Mission2Complete").enabled);
         Assert.False(Get<UnityEngine.UI.Image>("Mission3Complete").enabled);
-        Do("press Level2Button", "press Mission3Button", "press PlayButton", "wait 1.5");
+        Do("press Mission3Button", "press PlayButton", "wait 1.5");
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(60f, PlayerState.TimeReachedToWin);
     }

@@ -10,7 +10,7 @@ public class ResultTests : GameTest
         Play();
         Build("StanderdBullet", "Spot1");
         Build("StanderdBullet", "Spot2");
-        Wait(40);
+        Wait(50);
     }
 
     [Fact]
@@ -60,8 +60,12 @@ public class ResultTests : GameTest
     public void A_loss_locks_the_camera_reads_mission_faild_and_retry_reloads_the_level()
     {
         Play();
-        Wait(45);
+        while (!PlayerState.GameOver) Wait(0.1f);
+        Wait(0.5f);
+        Assert.Equal(0.1f, Get<CanvasGroup>("EndBackground").alpha);
+        Wait(15);
         Assert.Equal(("Mission Faild", false), (TextOf("EndTitle"), GameController.CameraCanMove));
+        Assert.True(Get<Image>("EndWaveCheck").enabled);
         Assert.False(Get<Image>("EndTanksCheck").enabled);
         Assert.Equal(-1f, PlayerPrefs.GetFloat("LevelMissionReached", -1));
         Do("press EndRetryButton", "wait 1.5");

@@ -59,7 +59,7 @@ namespace UnityEngine
             foreach (var mb in Behaviours())
             {
                 foreach (var r in mb.routines.ToArray())
-                    if (r.frame < Time.frameCount && Time.now >= r.at && mb.routines.Contains(r)) Advance(mb, r);
+                    if (r.frame < Time.frameCount && (r.real ? Time.realNow : Time.now) >= r.at && mb.routines.Contains(r)) Advance(mb, r);
                 foreach (var rep in mb.repeats.ToArray())
                     while (!mb.destroyed && mb.gameObject.activeInHierarchy && Time.now >= rep.next)
                     {
@@ -136,7 +136,9 @@ namespace UnityEngine
             catch (Exception e) { Output("error: " + e); more = false; }
             if (!more) { mb.routines.Remove(r); return; }
             r.frame = Time.frameCount;
-            r.at = Time.now + (r.body.Current is WaitForSeconds w ? w.seconds : 0);
+            r.real = r.body.Current is WaitForSecondsRealtime;
+            r.at = r.body.Current is WaitForSeconds w ? Time.now + w.seconds
+                : r.body.Current is WaitForSecondsRealtime rw ? Time.realNow + rw.seconds : Time.now;
         }
 
         // Objects made by `make` go live together once it ends, so their Awake sees every field set.

@@ -117,12 +117,13 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName, null));
+        public void StopAllCoroutines() => routines.Clear();
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             repeats.Add(new Repeat { method = methodName, next = Time.now + time, rate = repeatRate });
     }
 
-    internal sealed class Routine { public IEnumerator body; public int frame; public double at; }
+    internal sealed class Routine { public IEnumerator body; public int frame; public double at; public bool real; }
     internal sealed class Repeat { public string method; public double next; public float rate; }
 
     public sealed class Coroutine { }
@@ -131,6 +132,13 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    /// <summary>Waits in real time, so it ends while Time.timeScale is 0.</summary>
+    public sealed class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
     }
 
     public enum Space { World, Self }
