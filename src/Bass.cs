@@ -118,8 +118,8 @@ public class Bass : MonoBehaviour
     {
         FindObjectOfType<AudioManager>().PlaySound("BassFire");
 
-        GameObject bulletGo = (GameObject)Instantiate(Y_BulletPrefabe, FireHole1.position, FireHole1.rotation);
-        GameObject bulletGo2 = (GameObject)Instantiate(Y_BulletPrefabe, FireHole2.position, FireHole2.rotation);
+        GameObject bulletGo = Instantiate(Y_BulletPrefabe, FireHole1.position, FireHole1.rotation);
+        GameObject bulletGo2 = Instantiate(Y_BulletPrefabe, FireHole2.position, FireHole2.rotation);
         BulletManager bullet = bulletGo.GetComponent<BulletManager>();
         BulletManager bullet2 = bulletGo2.GetComponent<BulletManager>();
         if (bullet != null)

@@ -122,7 +122,7 @@ public class GameController : MonoBehaviour {
         FindObjectOfType<AudioManager>().PlaySound("WinAudio");
 
         CurrentMission++;
-        CurrentMission = (float)CurrentMission / 10;
+        CurrentMission = CurrentMission / 10;
 
         NewLevelRecherd = CurrentLevel + CurrentMission;
         OldLevelRecherd = LevelRecherd + (MissionRecherd/10);

@@ -87,7 +87,7 @@ public class TankController : MonoBehaviour
                 StartCoroutine("TankFire");
                 // Each volley is spaced by Y_TankFireRate seconds; the countdown keeps running
                 // only while a target exists.
-                Y_TankFireCountDown = Y_TankFireRate / 1f;
+                Y_TankFireCountDown = Y_TankFireRate;
             }
             Y_TankFireCountDown -= Time.deltaTime;
         }

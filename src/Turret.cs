@@ -107,15 +107,15 @@ public class Turret : MonoBehaviour
             if (IsLaserTurret)
             {
                 Laser();
-                Y_FireCountDown = Y_FireRate / 1f;
-                Y_LaserCuntDownTime = Y_LaserEnabledTime / 1f;
+                Y_FireCountDown = Y_FireRate;
+                Y_LaserCuntDownTime = Y_LaserEnabledTime;
             }
             else
             {
 
                 StartCoroutine("Fire");
             }
-            Y_FireCountDown = Y_FireRate / 1f;
+            Y_FireCountDown = Y_FireRate;
         }
         Y_FireCountDown -= Time.deltaTime;
 
