@@ -39,14 +39,14 @@ public class AudioManager : MonoBehaviour
 
         }
 
-        foreach (Sound Musics in Musics)
+        foreach (Sound Music in Musics)
         {
-            Musics._AudioSource = gameObject.AddComponent<AudioSource>();
-            Musics._AudioSource.clip = Musics._AudioClip;
-            Musics._AudioSource.volume = Musics.Volume;
-            Musics._AudioSource.pitch = Musics.Pitch;
-            Musics._AudioSource.loop = Musics.Loop;
-            Musics._AudioSource.outputAudioMixerGroup = Musics.Mixer;
+            Music._AudioSource = gameObject.AddComponent<AudioSource>();
+            Music._AudioSource.clip = Music._AudioClip;
+            Music._AudioSource.volume = Music.Volume;
+            Music._AudioSource.pitch = Music.Pitch;
+            Music._AudioSource.loop = Music.Loop;
+            Music._AudioSource.outputAudioMixerGroup = Music.Mixer;
         }
 
         SoundTrackNum = 0;

@@ -123,9 +123,7 @@ public class NodeManager : MonoBehaviour
 
             // The spot's collider, obstacle and tag switch over to the turret so enemies path
             // round it and can target it.
-            GameObject _TurretToInstantiate = Instantiate(BuildTurretPrefab.Level1TurretPrefabe, transform.position, Quaternion.identity);
-
-            Y_Turret = _TurretToInstantiate;
+            Y_Turret = Instantiate(BuildTurretPrefab.Level1TurretPrefabe, transform.position, Quaternion.identity);
             EnabledBoxCollider(true);
 
             Y_TurretFullHealth = BuildTurretPrefab.Level1TurretFullHealth;
@@ -168,9 +166,7 @@ public class NodeManager : MonoBehaviour
             FindObjectOfType<AudioManager>().PlaySound(BuildTurretPrefab.UpgradeAudio);
             
 
-            GameObject _TurretToInstantiate = Instantiate(BuildTurretPrefab.Level2TurretPrefabe, transform.position, Quaternion.identity);
-
-            Y_Turret = _TurretToInstantiate;
+            Y_Turret = Instantiate(BuildTurretPrefab.Level2TurretPrefabe, transform.position, Quaternion.identity);
             EnabledBoxCollider(true);
 
            
@@ -203,9 +199,7 @@ public class NodeManager : MonoBehaviour
             FindObjectOfType<AudioManager>().PlaySound(BuildTurretPrefab.UpgradeAudio);
             
 
-            GameObject _TurretToInstantiate = Instantiate(BuildTurretPrefab.Level3TurretPrefabe, transform.position, Quaternion.identity);
-
-            Y_Turret = _TurretToInstantiate;
+            Y_Turret = Instantiate(BuildTurretPrefab.Level3TurretPrefabe, transform.position, Quaternion.identity);
             EnabledBoxCollider(true);
 
 
@@ -446,13 +440,13 @@ public class NodeManager : MonoBehaviour
             UIObject.transform.localScale += new Vector3(0f, 0.1f, 0);
             yield return new WaitForSeconds(0.01f);
         }
-        float TT = 4f;
-        while (TT > 0)
+        float TimeToHide = 4f;
+        while (TimeToHide > 0)
         {
-            TT -= Time.deltaTime;
+            TimeToHide -= Time.deltaTime;
             yield return 0;
         }
-        if (TT <= 0)
+        if (TimeToHide <= 0)
         {
             StartCoroutine(HideUI(UIObject));
         }

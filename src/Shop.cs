@@ -336,22 +336,22 @@ public class Shop : MonoBehaviour
     {
         // The scale starts at 0.1 and drops by 0.01 each 0.01 s step, so the label collapses
         // horizontally in about ten steps (0.1 s) before it is deactivated.
-        float T = 0.1f;
+        float ScaleX = 0.1f;
 
         if (UIText.activeSelf)
         {
             UIText.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             FindObjectOfType<AudioManager>().PlaySound("BackButtonAudio");
 
-            while (T > 0)
+            while (ScaleX > 0)
             {
-                T -= 0.01f;
-                // The result is discarded, so this line has no effect; the T >= 0 check below is
-                // what keeps the scale from going negative.
-                Mathf.Clamp(T, 0, 0.1f);
-                if (T >= 0)
+                ScaleX -= 0.01f;
+                // The result is discarded, so this line has no effect; the ScaleX >= 0 check below
+                // is what keeps the scale from going negative.
+                Mathf.Clamp(ScaleX, 0, 0.1f);
+                if (ScaleX >= 0)
                 {
-                    UIText.transform.localScale = new Vector3(T, 0.1f, 0.1f);
+                    UIText.transform.localScale = new Vector3(ScaleX, 0.1f, 0.1f);
                 }
                 yield return new WaitForSeconds(0.01f);
             }
@@ -365,7 +365,7 @@ public class Shop : MonoBehaviour
     {
         // This mirrors HideUIText: the X scale grows from 0 to 0.1 in 0.01 steps while Y and Z
         // stay at 0.1.
-        float T = 0;
+        float ScaleX = 0;
 
         // It only animates when the label is hidden, so reselecting a shown label neither replays
         // the sound nor restarts the animation.
@@ -375,13 +375,13 @@ public class Shop : MonoBehaviour
             UIText.SetActive(true);
             FindObjectOfType<AudioManager>().PlaySound("ForwardAudio");
 
-            while (T < 0.1)
+            while (ScaleX < 0.1)
             {
-                T += 0.01f;
-                Mathf.Clamp(T, 0, 0.1f);
-                if (T <= 0.1f)
+                ScaleX += 0.01f;
+                Mathf.Clamp(ScaleX, 0, 0.1f);
+                if (ScaleX <= 0.1f)
                 {
-                    UIText.transform.localScale = new Vector3(T, 0.1f, 0.1f);
+                    UIText.transform.localScale = new Vector3(ScaleX, 0.1f, 0.1f);
                 }
                 yield return new WaitForSeconds(0.01f);
             }

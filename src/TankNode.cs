@@ -78,14 +78,13 @@ public class TankNode : MonoBehaviour
     private void CreateTank(GameObject TankPrefab)
     {
         TankController _TankController;
-        GameObject Target = Instantiate(TankPrefab, transform.position, transform.rotation);
-        _TankController = Target.GetComponent<TankController>();
+        GameObject Tank = Instantiate(TankPrefab, transform.position, transform.rotation);
+        _TankController = Tank.GetComponent<TankController>();
 
         if (_TankController != null)
         {
-            Vector3 Targetpos = Y_EnemeyBass.transform.position;
             // Spawned tanks are tagged Player and hunt objects tagged Enemey.
-            _TankController.SetTarget(Targetpos, Y_Thistag, Y_OtherTag);
+            _TankController.SetTarget(Y_EnemeyBass.transform.position, Y_Thistag, Y_OtherTag);
         }
     }
 

@@ -98,13 +98,12 @@ public class WaveManager : MonoBehaviour
     void SpawnEnemey(GameObject TankPrefab)
     {
         //Instantiate Prefab scences
-        TankController _prefab;
-        GameObject _tankPrefab = Instantiate(TankPrefab, Y_EnemeyPos.transform.position, Y_EnemeyPos.transform.rotation);
-        _prefab = _tankPrefab.GetComponent<TankController>();
-        if (_prefab != null)
+        TankController _tankController;
+        GameObject _tank = Instantiate(TankPrefab, Y_EnemeyPos.transform.position, Y_EnemeyPos.transform.rotation);
+        _tankController = _tank.GetComponent<TankController>();
+        if (_tankController != null)
         {
-            Vector3 _targetTank = Y_PlayerBase.transform.position;
-            _prefab.SetTarget(_targetTank, Y_ThisTag, Y_otherTag);
+            _tankController.SetTarget(Y_PlayerBase.transform.position, Y_ThisTag, Y_otherTag);
         }
         // Counted even if the prefab has no TankController. The next wave waits until this count
         // is back to zero.
