@@ -101,8 +101,6 @@ public class EndGame : MonoBehaviour {
             GameIsOver = true;
 
             EndGameText.text = "Mission Faild";
-            StartCoroutine(UpDateUI());
-            ScrollStarted = true;
         }
         else if(PlayerState.GameWin && !GameIsWin)
         {
@@ -114,7 +112,7 @@ public class EndGame : MonoBehaviour {
             EndGameText.text = "Mission Completed";
         }
 
-        // Starts the count-up once after either outcome; the loss branch has already started it.
+        // Starts the count-up once after either outcome.
         if (GameIsOver || GameIsWin)
         {
             if (!ScrollCompleted && !ScrollStarted)
